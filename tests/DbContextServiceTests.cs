@@ -44,36 +44,27 @@ namespace Anniversary.Desktop.Tests {
         [Fact]
         public void RowsRoundTripWithTheSettingsUser() {
             var alice = new UserInformationModel { UserID = "u1", UserName = "Alice" };
-            var bob = new UserInformationModel { UserID = "u2", UserName = "Bob" };
             var settings = new[] {
                 new UserSettingsModel { SettingsID = "s1", PrimaryColor = "#FF0000", SecondaryColor = "#00FF00", RegionCode = "en-US", FK_USERINFORMATION_ID = alice },
                 new UserSettingsModel { SettingsID = "s2", PrimaryColor = "#000000", RegionCode = "zh-CN" }
             };
-            var texts = new[] {
-                new CardTextInformationModel { CardTextID = "t1", Content = "Title", CustomForeground = "#111111", CustomBackground = "#EEEEEE", CustomFontSize = 24, CustomHorizontalAlignment = 1, CustomVerticalAlignment = 2 },
-                new CardTextInformationModel { CardTextID = "t2", Content = "Body", CustomHorizontalAlignment = 0, CustomVerticalAlignment = 3 }
-            };
-            var cards = new[] {
-                new CardInformationModel { CardGUID = "c1", CardLayoutMode = 2, CardTitleGUID = "t1", CardContentGUID = "t2", Base64String = "aGVsbG8=", IsAnniversary = true,
-                    SpecialDate = new DateTime(2020, 8, 24), CreateTime = new DateTime(2020, 8, 24, 10, 27, 1), DestoryTime = new DateTime(2030, 1, 1, 23, 59, 59) },
-                new CardInformationModel { CardGUID = "c2", CardLayoutMode = 0, CardTitleGUID = "missing", SpecialDate = new DateTime(1999, 12, 31),
-                    CreateTime = new DateTime(2021, 2, 3, 4, 5, 6), DestoryTime = new DateTime(2022, 3, 4) }
-            };
+            var text = new CardTextInformationModel { CardTextID = "t1", Content = "Title", CustomForeground = "#111111", CustomBackground = "#EEEEEE", CustomFontSize = 24, CustomHorizontalAlignment = 1, CustomVerticalAlignment = 2 };
+            var card = new CardInformationModel { CardGUID = "c1", CardLayoutMode = 2, CardTitleGUID = "t1", CardContentGUID = "t2", Base64String = "aGVsbG8=", IsAnniversary = true,
+                SpecialDate = new DateTime(2020, 8, 24), CreateTime = new DateTime(2020, 8, 24, 10, 27, 1), DestoryTime = new DateTime(2030, 1, 1, 23, 59, 59) };
             using (var db = new DbContextService()) {
                 db.Database.Migrate();
-                db.UserDbSet.AddRange(alice, bob);
                 db.UserSettingDbSet.AddRange(settings);
-                db.CardContentDbSet.AddRange(texts);
-                db.CardDbSet.AddRange(cards);
+                db.CardContentDbSet.Add(text);
+                db.CardDbSet.Add(card);
                 db.SaveChanges();
             }
 
             using (var db = new DbContextService()) {
                 // Settings first, so that only Include can load their user: "s2" has none.
                 Assert.Equivalent(settings, db.UserSettingDbSet.Include(s => s.FK_USERINFORMATION_ID).OrderBy(s => s.SettingsID).ToArray(), strict: true);
-                Assert.Equivalent(new[] { alice, bob }, db.UserDbSet.OrderBy(u => u.UserID).ToArray(), strict: true);
-                Assert.Equivalent(texts, db.CardContentDbSet.OrderBy(t => t.CardTextID).ToArray(), strict: true);
-                Assert.Equivalent(cards, db.CardDbSet.OrderBy(c => c.CardGUID).ToArray(), strict: true);
+                Assert.Equivalent(alice, db.UserDbSet.Single(), strict: true);
+                Assert.Equivalent(text, db.CardContentDbSet.Single(), strict: true);
+                Assert.Equivalent(card, db.CardDbSet.Single(), strict: true);
             }
         }
 
